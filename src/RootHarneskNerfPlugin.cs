@@ -35,7 +35,7 @@ namespace RootHarneskNerf
 
                 var shared = itemDrop.m_itemData.m_shared;
 
-                // 1. Turn any Fire modifier into a slight weakness.
+                // Turn any Fire modifier into a slight weakness.
                 for (int i = 0; i < shared.m_damageModifiers.Count; i++)
                 {
                     var mod = shared.m_damageModifiers[i];
@@ -48,7 +48,7 @@ namespace RootHarneskNerf
                     }
                 }
 
-                // 2. Remove the Pierce modifier from the chest piece
+                // Remove the Pierce modifier from the chest piece
                 if (itemName == "ArmorRootChest")
                 {
                     // This runs after the fire loop, so a chest with no Pierce entry is left
@@ -56,7 +56,7 @@ namespace RootHarneskNerf
                     shared.m_damageModifiers.RemoveAll(mod => mod.m_type == HitData.DamageType.Pierce);
                 }
 
-                // 3. Update Set Bonus Description and add flat Pierce Resistance to SE_Stats
+                // Update Set Bonus Description and add flat Pierce Resistance to SE_Stats
                 if (shared.m_setStatusEffect != null)
                 {
                     // Update status effect text to English if language is English
