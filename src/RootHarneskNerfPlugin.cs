@@ -85,12 +85,11 @@ namespace RootHarneskNerf
                         if (!pierceFound)
                         {
                             // Add flat Pierce resistance (Resistant = 50%)
-                            HitData.DamageModPair pierceMod = new HitData.DamageModPair
+                            seStats.m_mods.Add(new HitData.DamageModPair
                             {
                                 m_type = HitData.DamageType.Pierce,
                                 m_modifier = HitData.DamageModifier.Resistant
-                            };
-                            seStats.m_mods.Add(pierceMod);
+                            });
                         }
                     }
                 }
